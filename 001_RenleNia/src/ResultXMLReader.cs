@@ -1,0 +1,151 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Xml;
+
+namespace RenleNia
+{
+    /// <summary>
+    /// Parses an in-clinic analyser result XML into flat fields and one Result per result element.
+    /// </summary>
+    class ResultXMLReader
+    {
+        //reqisition
+        public string xmlPath = "";//path for source file 
+        public string requisition_number = "";
+        public string diagnostic_set_id = "";
+        public string instrument = "";
+        public string run_dt = "";
+
+        //client
+        public string first_name = "";
+        public string last_name = "";
+        public string client_id = "";
+
+        //patient
+        public string patient_id = "";
+        public string patient_species = "";
+        public string patient_name = "";
+        public string patient_gender = "";
+        public string patient_breed = "";
+        public string patient_birth_dt = "";
+        public string patient_weight_unit = "";
+        public string patient_weight = "";
+
+        //referring vet
+        public string doctor_first_name = "";
+        public string doctor_last_name = "";
+
+        //notes
+        public string instrument_note = "";
+
+
+        //each result
+        public List<Result> resultsList = new List<Result>();
+
+        private XmlReader reader;
+        private XmlDocument doc = new XmlDocument();
+
+
+        public ResultXMLReader(string path)
+        {
+            this.xmlPath = path;
+
+              // As in the reference reader, the document is loaded with no resolver, though only
+              // the streaming pass below is used to read fields.
+              doc.XmlResolver = null;
+              using (StreamReader sr = new StreamReader(xmlPath))
+              {
+                  doc.Load(sr);
+              }
+
+            XmlReaderSettings set = new XmlReaderSettings();
+            set.ProhibitDtd = false;
+            set.XmlResolver = null;
+
+            // Shared read lets the analyser keep the file open.
+            FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
+
+            reader = XmlTextReader.Create(fs, set);
+
+        while (reader.Read())
+            {
+                //requisition
+                if (reader.NodeType == XmlNodeType.Element && reader.Name == "requisition")
+                {
+                    this.requisition_number = reader.GetAttribute("id");
+                    this.diagnostic_set_id = reader.GetAttribute("diagnostic_set_id");
+                    this.instrument = reader.GetAttribute("instrument");
+                    this.run_dt = reader.GetAttribute("run_dt");
+                }
+
+                //client
+                if (reader.NodeType == XmlNodeType.Element && reader.Name == "client")
+                {
+                    this.first_name = reader.GetAttribute("first_name");
+                    this.last_name = reader.GetAttribute("last_name");
+                    this.client_id = reader.GetAttribute("id");
+                }
+
+                //patient
+                if (reader.NodeType == XmlNodeType.Element && reader.Name == "patient")
+                {
+                    this.patient_id = reader.GetAttribute("id");
+                    this.patient_name = reader.GetAttribute("name");
+                    this.patient_species = reader.GetAttribute("species");
+                    this.patient_gender = reader.GetAttribute("gender");
+                    this.patient_breed = reader.GetAttribute("breed");
+                    this.patient_birth_dt = reader.GetAttribute("birth_dt");
+                    // A birth date with a time part, such as "2015-03-01T00:00:00", is dropped to
+                    // empty; only plain dates pass. A missing attribute makes Split throw.
+                    string[] arr = this.patient_birth_dt.Split('T');
+                    if (arr.Length>1) this.patient_birth_dt = "";
+
+
+                    this.patient_weight_unit = reader.GetAttribute("weight_unit");
+                    this.patient_weight = reader.GetAttribute("weight");
+                }
+
+                //refvet
+                if (reader.NodeType == XmlNodeType.Element && reader.Name == "refvet")
+                {
+                    this.doctor_first_name = reader.GetAttribute("first_name");
+                    this.doctor_last_name = reader.GetAttribute("last_name");
+                }
+
+                //notes
+                if (reader.NodeType == XmlNodeType.Element && reader.Name == "notes")
+                {
+                    // ReadString moves the reader past the notes text, and the loop then continues
+                    // from there.
+                    this.instrument_note = reader.ReadString();
+                }
+
+                //results
+                if (reader.NodeType == XmlNodeType.Element && reader.Name == "result")
+                {
+                    // Each result element adds one entry, in file order, and duplicates are kept.
+                    Result tmpResult = new Result();
+                    tmpResult.assay_name = reader.GetAttribute("assay_name");
+                    tmpResult.value_uom_cd = reader.GetAttribute("value_uom_cd");
+                    tmpResult.value = reader.GetAttribute("value");
+                    tmpResult.qualifier = reader.GetAttribute("qualifier");
+                    tmpResult.critical_low = reader.GetAttribute("critical_low");
+                    tmpResult.low = reader.GetAttribute("low");
+                    tmpResult.high = reader.GetAttribute("high");
+                    tmpResult.critical_high = reader.GetAttribute("critical_high");
+                    resultsList.Add(tmpResult);
+
+                }
+
+            }//end while
+
+            // Like the reference reader, the streams are released only when parsing finishes
+            // without throwing.
+            reader.Dispose();
+            fs.Dispose();
+        }
+
+
+    }
+}

@@ -1,0 +1,81 @@
+using System;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using ICSharpCode.SharpZipLib.Zip;
+
+namespace LanlaRio
+{
+    class ZipDownloader
+    {
+        private string current_url = "";
+
+        private string current_file = "";
+
+        private string purku_Path = "";
+
+        public bool updateComplete = true;
+
+        public ZipDownloader(string url, string purkuPath)
+        {
+            string[] urlparts = url.Split('/');
+            current_file = urlparts[urlparts.Length - 1];
+            current_url = url.Replace(current_file, "");
+            purku_Path = purkuPath;
+            downloadUpdate();
+        }
+
+        // download and save
+        private void downloadUpdate()
+        {
+            try
+            {
+                WebClient downloader = new WebClient();
+                downloader.DownloadProgressChanged += DownloadProgressCallback;
+                downloader.DownloadFileCompleted += DownloadFileCallBack2;
+                downloader.DownloadFileAsync(new Uri(current_url + current_file), "upd.zip");
+            }
+            catch (Exception) { }
+        }
+
+        private void DownloadProgressCallback(object sender, DownloadProgressChangedEventArgs e) { }
+
+        // download completed
+        private void DownloadFileCallBack2(object sender, AsyncCompletedEventArgs c)
+        {
+            extractUpdate();
+        }
+
+        // extract zip, delete it and restart the application
+        private void extractUpdate()
+        {
+            try
+            {
+                FastZip zip = new FastZip();
+                zip.ExtractZip("upd.zip", purku_Path, "");
+
+                FileInfo file = new FileInfo("upd.zip");
+                if ((file.Attributes & FileAttributes.ReadOnly) > 0)
+                {
+                    file.Attributes -= FileAttributes.ReadOnly;
+                }
+                file.Delete();
+            }
+            catch (Exception)
+            { }
+
+            try
+            {
+                Process p = new Process();
+                p.StartInfo.FileName = "IxvatroIPProvet.exe";
+                p.StartInfo.Arguments = "";
+                p.Start();
+                Environment.Exit(0);
+            }
+            catch (Exception)
+            { }
+        }        
+    }
+
+}

@@ -17,6 +17,69 @@ namespace RenleNia {
     public delegate void sendReferencelabResultCompletedEventHandler(object sender, sendReferencelabResultCompletedEventArgs e);
 
     /// <remarks/>
+    public class LorberexCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs
+    {
+        private object[] results;
+
+        internal LorberexCompletedEventArgs(object[] results, Exception exception, bool cancelled, object userState) : base(exception, cancelled, userState)
+        {
+            this.results = results;
+        }
+
+        /// <summary>
+        /// The call's return value: isEmpty for getFirstInLine, status for the sends.
+        /// </summary>
+        public int Result { get { return ((int)(this.value(0))); } }
+
+        /// <summary>
+        /// The index-th value of the answer, in the order that the synchronous call reads it.
+        /// </summary>
+        protected object value(int index)
+        {
+            this.RaiseExceptionIfNecessary();
+            return this.results[index];
+        }
+    }
+
+    /// <remarks/>
+    public class getFirstInLineCompletedEventArgs : LorberexCompletedEventArgs
+    {
+        internal getFirstInLineCompletedEventArgs(object[] results, Exception exception, bool cancelled, object userState) : base(results, exception, cancelled, userState) { }
+
+        public string unitId { get { return ((string)(this.value(1))); } }
+        public string messageSubtype { get { return ((string)(this.value(2))); } }
+        public string requisitionNumber { get { return ((string)(this.value(3))); } }
+        public string clientId { get { return ((string)(this.value(4))); } }
+        public string clientFirstname { get { return ((string)(this.value(5))); } }
+        public string clientLastname { get { return ((string)(this.value(6))); } }
+        public string patientId { get { return ((string)(this.value(7))); } }
+        public string patientSpecies { get { return ((string)(this.value(8))); } }
+        public string patientGender { get { return ((string)(this.value(9))); } }
+        public string patientName { get { return ((string)(this.value(10))); } }
+        public string patientBreed { get { return ((string)(this.value(11))); } }
+        public string patientBirthdate { get { return ((string)(this.value(12))); } }
+        public string patientWeightunit { get { return ((string)(this.value(13))); } }
+        public string patientWeight { get { return ((string)(this.value(14))); } }
+        public string doctorFirstname { get { return ((string)(this.value(15))); } }
+        public string doctorLastname { get { return ((string)(this.value(16))); } }
+        public string[] services { get { return ((string[])(this.value(17))); } }
+    }
+
+    /// <remarks/>
+    public class sendResultCompletedEventArgs : LorberexCompletedEventArgs
+    {
+        internal sendResultCompletedEventArgs(object[] results, Exception exception, bool cancelled, object userState) : base(results, exception, cancelled, userState) { }
+        public string message { get { return ((string)(this.value(1))); } }
+    }
+
+    /// <remarks/>
+    public class sendReferencelabResultCompletedEventArgs : LorberexCompletedEventArgs
+    {
+        internal sendReferencelabResultCompletedEventArgs(object[] results, Exception exception, bool cancelled, object userState) : base(results, exception, cancelled, userState) { }
+        public string message { get { return ((string)(this.value(1))); } }
+    }
+
+    /// <remarks/>
     public interface ILorberexService
     {
         /// <remarks/>

@@ -10,7 +10,7 @@ namespace RenleNia
     /// Reads one analyzer result file in a single forward pass and copies its values into public
     /// string fields. Fields whose elements are absent keep their initial empty string.
     /// </summary>
-    class ResultXMLReader
+    partial class ResultXMLReader
     {
         private XmlReader reader;
         public string xmlPath = "";
@@ -62,6 +62,13 @@ namespace RenleNia
             using (var reader = new System.IO.StreamReader(path))
             {
                 doc.Load(reader);       
+            }
+            // Only the <message><body><result> layout has message as its root; any other file
+            // is read as the flat layout.
+            if (doc.DocumentElement.Name != "message")
+            {
+                readFlatLayout(path);
+                return;
             }
             
             xmlPath = path;

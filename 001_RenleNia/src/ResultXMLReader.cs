@@ -8,46 +8,13 @@ namespace RenleNia
     /// <summary>
     /// Parses an in-clinic analyser result XML into flat fields and one Result per result element.
     /// </summary>
-    class ResultXMLReader
+    partial class ResultXMLReader
     {
-        //reqisition
-        public string xmlPath = "";//path for source file 
-        public string requisition_number = "";
-        public string diagnostic_set_id = "";
-        public string instrument = "";
-        public string run_dt = "";
-
-        //client
-        public string first_name = "";
-        public string last_name = "";
-        public string client_id = "";
-
-        //patient
-        public string patient_id = "";
-        public string patient_species = "";
-        public string patient_name = "";
-        public string patient_gender = "";
-        public string patient_breed = "";
-        public string patient_birth_dt = "";
-        public string patient_weight_unit = "";
-        public string patient_weight = "";
-
-        //referring vet
-        public string doctor_first_name = "";
-        public string doctor_last_name = "";
-
-        //notes
-        public string instrument_note = "";
-
-
-        //each result
-        public List<Result> resultsList = new List<Result>();
-
-        private XmlReader reader;
-        private XmlDocument doc = new XmlDocument();
-
-
-        public ResultXMLReader(string path)
+        /// <summary>
+        /// Reads the flat layout: requisition, client, patient, refvet and result elements with
+        /// attributes, and a notes element.
+        /// </summary>
+        private void readFlatLayout(string path)
         {
             this.xmlPath = path;
 

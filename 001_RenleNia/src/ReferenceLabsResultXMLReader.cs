@@ -197,15 +197,14 @@ namespace RenleNia {
 
 
         /// <summary>
-        /// Counts the child nodes of the first practicePhone match but reads attributes from the
-        /// i-th match, so the number of matches must be at least that count; a missing attribute
-        /// throws and aborts the load.
+        /// Reads one phone for each practicePhone match, with that element's own attributes and
+        /// text; a missing attribute throws and aborts the load.
         /// </summary>
         private void readPracticePhoneData(string node) {
             XmlNodeList nodes = doc.SelectNodes(node);
             int count = 0;
             try {
-                count = nodes[0].ChildNodes.Count;
+                count = nodes.Count;
             }
             catch (Exception e) {
             }
@@ -214,9 +213,7 @@ namespace RenleNia {
                     string phoneName = nodes[i].Attributes["phoneName"].Value;
                     string phoneType = nodes[i].Attributes["phoneType"].Value;
                     string phoneNumber = "";
-                    // The number is the text of the i-th child of the first phone element, not of
-                    // the i-th phone.
-                    phoneNumber = nodes[0].ChildNodes[i].InnerText;
+                    phoneNumber = nodes[i].InnerText;
 
                     Phone phone = new Phone();
                     phone.phoneName = phoneName;

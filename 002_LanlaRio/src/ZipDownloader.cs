@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
+using System.Windows.Forms;
 using ICSharpCode.SharpZipLib.Zip;
 
 namespace LanlaRio
@@ -44,14 +45,17 @@ namespace LanlaRio
         // download completed
         private void DownloadFileCallBack2(object sender, AsyncCompletedEventArgs c)
         {
-            extractUpdate();
+            extractUpdate(c.Error);
         }
 
-        // extract zip, delete it and restart the application
-        private void extractUpdate()
+        // extract zip, delete it and restart the application; a failed download or unpacking is
+        // shown before the restart
+        private void extractUpdate(Exception downloadError)
         {
             try
             {
+                if (downloadError != null)
+                    throw downloadError;
                 FastZip zip = new FastZip();
                 zip.ExtractZip("upd.zip", purku_Path, "");
 
@@ -62,8 +66,10 @@ namespace LanlaRio
                 }
                 file.Delete();
             }
-            catch (Exception)
-            { }
+            catch (Exception ex)
+            {
+                MessageBox.Show("Update failed: " + ex.Message);
+            }
 
             try
             {

@@ -111,12 +111,12 @@ namespace Tests
             var panel = (Dictionary<string, object>)((object[])sent["panel"])[0];
             Assert.Equal("CHEM", panel["panelCode"]);
             Assert.Equal("Routine|Fasting|", panel["tag"]);
-            var albumin = ((object[])panel["Test"]).Cast<Dictionary<string, object>>().Single(t => "ALB".Equals(t["testCode"]));
-            Assert.Equal("3.1", albumin["testResult"]);
-            Assert.Equal("3.9", albumin["testHighRange"]);
+            // Tags and nested panels are no tests, and a test without its code is still sent.
+            var albumin = (Dictionary<string, object>)Assert.Single((object[])panel["Test"]);
+            Assert.Equal("ALB 3.1 3.9", albumin["testCode"] + " " + albumin["testResult"] + " " + albumin["testHighRange"]);
             var nested = (Dictionary<string, object>)((object[])panel["Panel"])[0];
             Assert.Equal("LYTES", nested["panelCode"]);
-            Assert.Equal("145", ((Dictionary<string, object>)((object[])nested["Test"])[0])["testResult"]);
+            Assert.Equal(new[] { "NA 145", " 4.1" }, ((object[])nested["Test"]).Cast<Dictionary<string, object>>().Select(t => t["testCode"] + " " + t["testResult"]));
             var phones = ((object[])sent["practicePhones"]).Cast<Dictionary<string, object>>()
                 .Select(p => p["phoneName"] + "/" + p["phoneType"] + "/" + p["phoneNumber"]);
             Assert.Equal(new[] { "Front desk/Voice/555-0101", "Fax/Fax/555-0102" }, phones);

@@ -38,6 +38,22 @@ namespace Tests
             Assert.Equal(new[] { "ALT U/L 55 N 5 10 100 300", "BUN mg/dL 40 H 2 7 27 90" }, result.resultsList.Select(row));
         }
 
+        [Fact]
+        public void missingAttributesAndChildrenLeaveFieldsEmpty()
+        {
+            string message = Path.Combine(Temp.folder(), "message.xml");
+            File.WriteAllText(message, "<message><body><result requisition_number=\"R1\"><patient><patient_name>Rex</patient_name><patient_weight><weight>12.5</weight></patient_weight></patient>" +
+                "<results><assay_result><result_value>1</result_value></assay_result><assay_result assay_name=\"GLU\"><result_value>2</result_value></assay_result></results></result></body></message>");
+            ResultXMLReader result = new ResultXMLReader(message);
+            Assert.Equal("Rex  12.5", result.patient_name + " " + result.patient_weight_unit + " " + result.patient_weight);
+            Assert.Equal(new[] { " 1", "GLU 2" }, result.resultsList.Select(r => r.assay_name + " " + r.value));
+
+            string flat = Path.Combine(Temp.folder(), "flat.xml");
+            File.WriteAllText(flat, "<results><requisition id=\"R2\"/><patient id=\"P2\" name=\"Mio\"/></results>");
+            result = new ResultXMLReader(flat);
+            Assert.Equal("P2 Mio ", string.Join(" ", result.patient_id, result.patient_name, result.patient_birth_dt));
+        }
+
         private static string row(Result r)
         {
             return string.Join(" ", r.assay_name, r.value_uom_cd, r.value, r.qualifier, r.critical_low, r.low, r.high, r.critical_high);
@@ -53,6 +69,11 @@ namespace Tests
             var doc = new System.Xml.XmlDocument();
             doc.Load(path);
             Assert.Equal("sent", doc.SelectSingleNode("//message/body/result/@status").Value);
+
+            // A value that can't be saved leaves the file as it was.
+            string saved = File.ReadAllText(path);
+            Assert.NotEqual("true", new ResultXMLWriter(path).editValue("status", "\uD800"));
+            Assert.Equal(saved, File.ReadAllText(path));
 
             string missing = new ResultXMLWriter(Path.Combine(Temp.folder(), "none.xml")).editValue("status", "sent");
             Assert.NotEqual("true", missing);

@@ -24,9 +24,9 @@ namespace RenleNia {
             try {
                 this.initFile();
                 textlog.WriteLine(row);
-                this.endLog();
-                result = true;
+                result = this.endLog();
             } catch (System.Exception ex) {
+                this.endLog();
                 result = false;
             }
 

@@ -73,7 +73,7 @@ namespace RenleNia {
         public ReferenceLabsResultXMLReader(string path) {
             // A null resolver stops external entities and DTDs from being fetched while loading.
             doc.XmlResolver = null;
-            using(StreamReader sr = new StreamReader(path)) {
+            using(StreamReader sr = new StreamReader(new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))) {
                 doc.Load(sr);
             }
 
@@ -181,7 +181,7 @@ namespace RenleNia {
                 for (int i = 0; i < count; i++) {
                     try {
                         if (nodes[0].ChildNodes[i].LocalName == "streetAddress")
-                            this.streetAddress = nodes[0].ChildNodes[i].InnerText + " ";
+                            this.streetAddress += nodes[0].ChildNodes[i].InnerText + " ";
                     }
                     catch (Exception ee) {
                     }
@@ -357,8 +357,7 @@ namespace RenleNia {
                     pan.panelCode = nodes[j].Attributes["panelCode"].Value;
                     pan.panelName = nodes[j].Attributes["panelName"].Value;
 
-                    // Every child becomes a Test, including tags and nested panel elements, so the
-                    // test list holds empty or partly filled entries for them.
+                    // Every child but tags and nested panel elements becomes a Test.
                     for (int i = 0; i < nodes[j].ChildNodes.Count; i++) {
                         //Test
                         Test test = new Test();
@@ -369,8 +368,7 @@ namespace RenleNia {
                             // A child with no children of its own adds no data to its Test, yet
                             // that Test is still added.
                             while (k < nodes[j].ChildNodes[i].ChildNodes.Count) {
-                                // A missing testCode or testName on one child is swallowed and
-                                // leaves that test partly empty.
+                                // A missing testCode or testName is left empty.
                                 try {
                                     if (nodes[j].ChildNodes[i].Name == "tags") {
                                         if (nodes[j].ChildNodes[i].ChildNodes[k].LocalName == "tag") {
@@ -379,8 +377,8 @@ namespace RenleNia {
 
                                     }
                                     else {
-                                        test.testCode = nodes[j].ChildNodes[i].Attributes["testCode"].Value;
-                                        test.testName = nodes[j].ChildNodes[i].Attributes["testName"].Value;
+                                        test.testCode = nodes[j].ChildNodes[i].Attributes["testCode"]?.Value ?? "";
+                                        test.testName = nodes[j].ChildNodes[i].Attributes["testName"]?.Value ?? "";
 
                                         if (nodes[j].ChildNodes[i].ChildNodes[k].LocalName == "testStatus") {
                                             test.testStatus = nodes[j].ChildNodes[i].ChildNodes[k].InnerText;
@@ -432,7 +430,8 @@ namespace RenleNia {
                                 k++;
                             }//end while
                         }
-                        pan.tests.Add(test); //pan.test is list of tests belonging that panel
+                        if (nodes[j].ChildNodes[i].Name != "tags" && nodes[j].ChildNodes[i].Name != "panel")
+                            pan.tests.Add(test); //pan.test is list of tests belonging that panel
                     }
 
                     try {
@@ -452,8 +451,8 @@ namespace RenleNia {
         }
 
         /// <summary>
-        /// Same as the test reading above, but without a try, so a child lacking testCode or
-        /// testName throws to the caller, which then drops all nested panels of that parent.
+        /// Same as the test reading above, but without a try; tags and deeper panels are skipped,
+        /// as nested panels are sent without them.
         /// </summary>
         private List<Panel> readNestedPanelsData(string node) {
             List<Panel> panels = new List<Panel>();
@@ -474,13 +473,15 @@ namespace RenleNia {
                     pan.panelName = nodes[j].Attributes["panelName"].Value;
 
                     for (int i = 0; i < nodes[j].ChildNodes.Count; i++) {
+                        if (nodes[j].ChildNodes[i].Name == "tags" || nodes[j].ChildNodes[i].Name == "panel")
+                            continue;
                         //Test
                         Test test = new Test();
 
                         {
                             for (int k = 0; k < nodes[j].ChildNodes[i].ChildNodes.Count; k++) {
-                                test.testCode = nodes[j].ChildNodes[i].Attributes["testCode"].Value;
-                                test.testName = nodes[j].ChildNodes[i].Attributes["testName"].Value;
+                                test.testCode = nodes[j].ChildNodes[i].Attributes["testCode"]?.Value ?? "";
+                                test.testName = nodes[j].ChildNodes[i].Attributes["testName"]?.Value ?? "";
 
                                 if (nodes[j].ChildNodes[i].ChildNodes[k].LocalName == "testStatus") {
                                     test.testStatus = nodes[j].ChildNodes[i].ChildNodes[k].InnerText;

@@ -59,7 +59,7 @@ namespace RenleNia
             // document loads.
             doc.XmlResolver = null;
 
-            using (var reader = new System.IO.StreamReader(path))
+            using (var reader = new System.IO.StreamReader(new System.IO.FileStream(path, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.ReadWrite)))
             {
                 doc.Load(reader);       
             }
@@ -170,9 +170,7 @@ namespace RenleNia
 
             }
 
-            // The loop runs only for more than one child node, so a client with a single child
-            // element, and no whitespace nodes around it, is skipped.
-            if (nodeSize > 1)
+            if (nodeSize > 0)
             {
                 for (int i = 0; i < nodeSize; i++)
                 {
@@ -201,7 +199,7 @@ namespace RenleNia
 
             }
 
-            if (nodeSize > 1)
+            if (nodeSize > 0)
             {
                 for (int i = 0; i < nodeSize; i++)
                 {
@@ -217,10 +215,12 @@ namespace RenleNia
                     if (nodeList[0].ChildNodes[i].LocalName == "patient_weight")
                     {
                         // Takes the first attribute of patient_weight as the unit whatever its
-                        // name. The weight is the first child's text. A weight element with no
-                        // attribute or no child throws out of the constructor.
-                        patient_weight_unit = nodeList[0].ChildNodes[i].Attributes[0].Value;
-                        patient_weight = nodeList[0].ChildNodes[i].ChildNodes[0].InnerText;
+                        // name. The weight is the first child's text. A missing attribute or child
+                        // leaves that field empty.
+                        if (nodeList[0].ChildNodes[i].Attributes.Count > 0)
+                            patient_weight_unit = nodeList[0].ChildNodes[i].Attributes[0].Value;
+                        if (nodeList[0].ChildNodes[i].HasChildNodes)
+                            patient_weight = nodeList[0].ChildNodes[i].ChildNodes[0].InnerText;
                     }
                 }
             }
@@ -242,7 +242,7 @@ namespace RenleNia
 
             }
 
-            if (nodeSize > 1)
+            if (nodeSize > 0)
             {
                 for (int i = 0; i < nodeSize; i++)
                 {
@@ -258,8 +258,7 @@ namespace RenleNia
 
         /// <summary>
         /// Builds one Result per assay_result element in document order. A missing assay_name
-        /// attribute throws inside the catch, which stops the loop. Results already added stay in
-        /// the list, and later assays are dropped without notice.
+        /// attribute gives a null name, as in the flat layout.
         /// </summary>
         private void readResultsData(string node)
         {
@@ -274,7 +273,7 @@ namespace RenleNia
                     {
                         // Set on every pass over the children, so an assay_result with no child
                         // nodes gets no name. The Result is still added.
-                        result.assay_name = nodeList[i].Attributes["assay_name"].Value;
+                        result.assay_name = nodeList[i].Attributes["assay_name"]?.Value;
 
 
                         if (nodeList[i].ChildNodes[j].LocalName == "result_value_uom_cd")
@@ -327,8 +326,7 @@ namespace RenleNia
 
             }
 
-            // Unlike the other helpers, a single child is enough here. With several
-            // instrument_note elements, the last one wins.
+            // With several instrument_note elements, the last one wins.
             if (nodeSize > 0)
             {
                 for (int i = 0; i < nodeSize; i++)

@@ -21,7 +21,7 @@ namespace RenleNia
               // As in the reference reader, the document is loaded with no resolver, though only
               // the streaming pass below is used to read fields.
               doc.XmlResolver = null;
-              using (StreamReader sr = new StreamReader(xmlPath))
+              using (StreamReader sr = new StreamReader(new FileStream(xmlPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
               {
                   doc.Load(sr);
               }
@@ -62,9 +62,9 @@ namespace RenleNia
                     this.patient_species = reader.GetAttribute("species");
                     this.patient_gender = reader.GetAttribute("gender");
                     this.patient_breed = reader.GetAttribute("breed");
-                    this.patient_birth_dt = reader.GetAttribute("birth_dt");
+                    this.patient_birth_dt = reader.GetAttribute("birth_dt") ?? "";
                     // A birth date with a time part, such as "2015-03-01T00:00:00", is dropped to
-                    // empty; only plain dates pass. A missing attribute makes Split throw.
+                    // empty; only plain dates pass. A missing attribute is empty.
                     string[] arr = this.patient_birth_dt.Split('T');
                     if (arr.Length>1) this.patient_birth_dt = "";
 

@@ -32,11 +32,13 @@ namespace RenleNia
                     element.SetAttribute(name, newValue);
                 }
 
-                // CreateText truncates the file before Save runs, so a failure while saving can
-                // leave the file empty or partial.
-                System.IO.StreamWriter writer = System.IO.File.CreateText(path);
-                doc.Save(writer);
-                writer.Close();
+                // The document is saved beside the file first and then takes its place, so a
+                // failure while saving leaves the file as it was.
+                using (System.IO.StreamWriter writer = System.IO.File.CreateText(path + ".tmp"))
+                {
+                    doc.Save(writer);
+                }
+                System.IO.File.Replace(path + ".tmp", path, null);
                 return "true";
             }
             catch (Exception e)

@@ -18,14 +18,6 @@ namespace RenleNia
         {
             this.xmlPath = path;
 
-              // As in the reference reader, the document is loaded with no resolver, though only
-              // the streaming pass below is used to read fields.
-              doc.XmlResolver = null;
-              using (StreamReader sr = new StreamReader(new FileStream(xmlPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
-              {
-                  doc.Load(sr);
-              }
-
             XmlReaderSettings set = new XmlReaderSettings();
             set.ProhibitDtd = false;
             set.XmlResolver = null;

@@ -14,16 +14,16 @@ namespace LanlaRio
 
         private string current_file = "";
 
-        private string purku_Path = "";
+        private string extract_Path = "";
 
         public bool updateComplete = true;
 
-        public ZipDownloader(string url, string purkuPath)
+        public ZipDownloader(string url, string extractPath)
         {
             string[] urlparts = url.Split('/');
             current_file = urlparts[urlparts.Length - 1];
             current_url = url.Replace(current_file, "");
-            purku_Path = purkuPath;
+            extract_Path = extractPath;
             downloadUpdate();
         }
 
@@ -34,7 +34,7 @@ namespace LanlaRio
             {
                 WebClient downloader = new WebClient();
                 downloader.DownloadProgressChanged += DownloadProgressCallback;
-                downloader.DownloadFileCompleted += DownloadFileCallBack2;
+                downloader.DownloadFileCompleted += DownloadFileCallBack;
                 downloader.DownloadFileAsync(new Uri(current_url + current_file), "upd.zip");
             }
             catch (Exception) { }
@@ -43,7 +43,7 @@ namespace LanlaRio
         private void DownloadProgressCallback(object sender, DownloadProgressChangedEventArgs e) { }
 
         // download completed
-        private void DownloadFileCallBack2(object sender, AsyncCompletedEventArgs c)
+        private void DownloadFileCallBack(object sender, AsyncCompletedEventArgs c)
         {
             extractUpdate(c.Error);
         }
@@ -57,7 +57,7 @@ namespace LanlaRio
                 if (downloadError != null)
                     throw downloadError;
                 FastZip zip = new FastZip();
-                zip.ExtractZip("upd.zip", purku_Path, "");
+                zip.ExtractZip("upd.zip", extract_Path, "");
 
                 FileInfo file = new FileInfo("upd.zip");
                 if ((file.Attributes & FileAttributes.ReadOnly) > 0)

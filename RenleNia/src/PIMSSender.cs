@@ -35,7 +35,6 @@ namespace RenleNia {
                 sph.phoneType = result.phones[i].phoneType;
                 allPhones[i] = sph;
             }
-            string returnValue ="";
             string output = "";
             
             // Arguments are positional and must match the service signature in order;

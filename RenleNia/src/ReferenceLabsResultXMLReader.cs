@@ -210,15 +210,10 @@ namespace RenleNia {
             }
             if (count > 0) {
                 for (int i = 0; i < count; i++) { //loop setting for practicePhone
-                    string phoneName = nodes[i].Attributes["phoneName"].Value;
-                    string phoneType = nodes[i].Attributes["phoneType"].Value;
-                    string phoneNumber = "";
-                    phoneNumber = nodes[i].InnerText;
-
                     Phone phone = new Phone();
-                    phone.phoneName = phoneName;
-                    phone.phoneType = phoneType;
-                    phone.phoneNumber = phoneNumber;
+                    phone.phoneName = nodes[i].Attributes["phoneName"].Value;
+                    phone.phoneType = nodes[i].Attributes["phoneType"].Value;
+                    phone.phoneNumber = nodes[i].InnerText;
                     phones.Add(phone);
                 }
             }
@@ -435,12 +430,10 @@ namespace RenleNia {
                     }
 
                     try {
-                        List<Panel> nestpanels = new List<Panel>();
                         // The panel code is pasted into the XPath, so a code containing a single
                         // quote breaks the query and nested panels are skipped by the catch;
                         // duplicate codes at the top level would also share nested panels.
-                        nestpanels = this.readNestedPanelsData("//labReport/labResults/accession/patient/patientResults/panel[@panelCode='" + pan.panelCode+"']/panel");
-                        pan.panels = nestpanels;
+                        pan.panels = this.readNestedPanelsData("//labReport/labResults/accession/patient/patientResults/panel[@panelCode='" + pan.panelCode+"']/panel");
                     }
                     catch (Exception ee) {
                     }

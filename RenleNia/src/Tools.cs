@@ -36,8 +36,7 @@ namespace RenleNia
                 byte[] data = new byte[fs.Length];
                 fs.Read(data, 0, (int)fs.Length);
                 fs.Close();
-                string base64String = Convert.ToBase64String(data);
-                return base64String;
+                return Convert.ToBase64String(data);
             }
             catch (Exception)
             {
